@@ -6,7 +6,6 @@ using BepInEx.Logging;
 
 namespace BepInEx
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin : Attribute
     {
         public BepInPlugin(string GUID, string Name, string Version)
