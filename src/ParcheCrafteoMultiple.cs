@@ -31,7 +31,9 @@ namespace CrafteoPorTandas
 
         private static void Prefix(InventoryGui __instance, out bool __state)
         {
-            __state = false;
+            // Saves the game's own touch multi-craft flag so the postfix can put it back after the
+            // click is handled, also when the prefix returns early.
+            __state = CampoMultiTactil != null && (bool)CampoMultiTactil.GetValue(__instance);
             var plugin = CrafteoPorTandasPlugin.Instancia;
 
             // Sin nada para hacer lo dejamos tal cual. Con uno solo tampoco
@@ -46,9 +48,6 @@ namespace CrafteoPorTandas
                 return;
             }
 
-            // Saves the game's own touch multi-craft flag so the postfix can put it back after the
-            // click is handled.
-            __state = (bool)CampoMultiTactil.GetValue(__instance);
             CampoMultiTactil.SetValue(__instance, true);
             // The game's multi-craft queue reads this amount, so it must be set along with the
             // flag before the original method runs.
@@ -56,8 +55,7 @@ namespace CrafteoPorTandas
         }
 
         /// <summary>
-        /// Runs after the original method; __state stays false when the prefix returned early,
-        /// which also writes false back to the flag.
+        /// Runs after the original method and writes back the flag as the prefix found it.
         /// </summary>
         private static void Postfix(InventoryGui __instance, bool __state)
         {

@@ -9,7 +9,7 @@ public class CrafteoPorTandasTests
 
     private static int Hechos => Player.m_localPlayer.m_items.GetValueOrDefault("Antorcha");
 
-    private static InventoryGui Craftear(int madera, string ajuste = "", ItemDrop.ItemData mejora = null)
+    private static InventoryGui Craftear(int madera, string ajuste = "", ItemDrop.ItemData mejora = null, bool tactil = false)
     {
         new Harmony(CrafteoPorTandasPlugin.PluginGuid).UnpatchAll(CrafteoPorTandasPlugin.PluginGuid);
         Environment.CurrentDirectory = Directory.CreateTempSubdirectory().FullName;
@@ -21,6 +21,7 @@ public class CrafteoPorTandasTests
         Player.m_localPlayer.m_items["Madera"] = madera;
         var gui = new InventoryGui();
         gui.SetRecipe(new Recipe { m_item = "Antorcha", m_resources = { ["Madera"] = 1 } }, mejora);
+        typeof(InventoryGui).GetField("m_touchMultiCrafting", Privado).SetValue(gui, tactil);
         typeof(InventoryGui).GetMethod("OnCraftPressed", Privado).Invoke(gui, null);
         return gui;
     }
@@ -44,10 +45,11 @@ public class CrafteoPorTandasTests
     }
 
     [Fact]
-    public void UnaMejoraHaceUna()
+    public void UnaMejoraHaceUnaYDejaLaBanderaDelJuego()
     {
-        Craftear(20, mejora: new ItemDrop.ItemData());
+        var gui = Craftear(20, mejora: new ItemDrop.ItemData(), tactil: true);
         Assert.Equal(1, Hechos);
+        Assert.True((bool)typeof(InventoryGui).GetField("m_touchMultiCrafting", Privado).GetValue(gui));
     }
 
     [Theory]
